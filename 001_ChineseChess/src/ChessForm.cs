@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using ChessItem;
-using IChessItem.Enums;
+using static IChessItem.Enums;
 using IChessItem;
 using System.Media;
 
@@ -31,10 +31,10 @@ namespace ChineseChess
         private Timer timer2;
         private Point Grid = new Point(25, 25);
         /// <summary>
-        /// Holds the side that selected or moved last, not the side to move. Starting at Red means
-        /// the first selection accepted is a piece whose type is not Red.
+        /// Holds the side that selected or moved last, not the side to move. Starting at Black means
+        /// the first selection accepted is Red's, as label1 and timer1 say.
         /// </summary>
-        private ChessType _type= ChessType.Red;
+        private ChessType _type= ChessType.Black;
         private IChess selectChess;
         public ChessForm()
         {
