@@ -185,6 +185,7 @@ namespace ChineseChess.Tests
             Field<ContextMenuStrip>("contextMenuStrip1").Items[0].PerformClick();
             Assert.False(Field<Timer>("timer1").Enabled);
             Assert.True(form.IsDisposed);
+            Assert.Null(Field<NotifyIcon>("notifyIcon1").Icon);
         }
 
         [Fact]

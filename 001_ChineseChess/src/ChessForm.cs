@@ -52,8 +52,10 @@ namespace ChineseChess
             if (disposing && (components != null))
             {
                 // The container owns both timers, the tray icon and its menu, so disposing it also
-                // takes the tray icon away.
+                // takes the tray icon away. Mono leaves the tray icon out of the container, so it is
+                // disposed here too, while the display is still open.
                 components.Dispose();
+                notifyIcon1.Dispose();
             }
             base.Dispose(disposing);
         }
