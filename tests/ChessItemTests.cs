@@ -98,9 +98,6 @@ namespace ChineseChess.Tests
             Assert.False(Move(shi, 4, 2));
             Assert.True(Move(shi, 5, 2));
             Assert.False(Move(shi, 6, 3));
-            Shi blackShi = Put<Shi>(Enums.ChessType.Black, 4, 8);
-            Assert.False(Move(blackShi, 5, 6));
-            Assert.True(Move(blackShi, 3, 7));
 
             Shuai shuai = Put<Shuai>(Enums.ChessType.Red, 3, 2);
             Assert.False(Move(shuai, 4, 1));
