@@ -294,6 +294,10 @@ namespace ChineseChess
             // y = 25 + 4*50 = 225 puts the text in the band between rows 4 and 5.
             gPic.DrawString("楚河", font, Brushes.Black, start.X + step - 20, start.Y + step * 4, drawFormat);
             gPic.DrawString("汉界", font, Brushes.Black, start.X + step * 5, start.Y + step * 4, drawFormat);
+            drawFormat.Dispose();
+            font.Dispose();
+            f.Dispose();
+            pMain.Dispose();
             gPic.Dispose();
         }
 
@@ -568,7 +572,7 @@ namespace ChineseChess
                     {
                         this.timer2.Start();
                         this.timer1.Stop();
-                        listBox1.Items.Add(selectChess.ToString() + (e.X / 50).ToString());
+                        listBox1.Items.Add(selectChess.ToString() + ((IChess)sender).GridX.ToString());
                         label1.Text = "现在该黑方走棋";
                     }
                     else
