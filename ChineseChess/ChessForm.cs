@@ -324,8 +324,8 @@ namespace ChineseChess
                 ju1.InitChess();
                 this.panel1.Controls.Add(ju1);
                 // Every piece, of either side, uses this one handler, so the selection rules live
-                // in ju1_MouseClick.
-                ju1.MouseClick += new MouseEventHandler(ju1_MouseClick);
+                // in chess_MouseClick.
+                ju1.MouseClick += new MouseEventHandler(chess_MouseClick);
 
             }
             //马 炮
@@ -341,7 +341,7 @@ namespace ChineseChess
 
                 ma1.InitChess();
                 this.panel1.Controls.Add(ma1);
-                ma1.MouseClick += new MouseEventHandler(ju1_MouseClick);
+                ma1.MouseClick += new MouseEventHandler(chess_MouseClick);
 
 
                 Pao pao1 = new Pao
@@ -355,7 +355,7 @@ namespace ChineseChess
 
                 pao1.InitChess();
                 this.panel1.Controls.Add(pao1);
-                pao1.MouseClick += new MouseEventHandler(ju1_MouseClick);
+                pao1.MouseClick += new MouseEventHandler(chess_MouseClick);
             }
 
             //象 仕
@@ -371,7 +371,7 @@ namespace ChineseChess
 
                 xiang1.InitChess();
                 this.panel1.Controls.Add(xiang1);
-                xiang1.MouseClick += new MouseEventHandler(ju1_MouseClick);
+                xiang1.MouseClick += new MouseEventHandler(chess_MouseClick);
             }
 
             for (int i = 3; i <= 6; i += 2)
@@ -387,7 +387,7 @@ namespace ChineseChess
 
                 shi1.InitChess();
                 this.panel1.Controls.Add(shi1);
-                shi1.MouseClick += new MouseEventHandler(ju1_MouseClick);
+                shi1.MouseClick += new MouseEventHandler(chess_MouseClick);
             }
 
             //帅
@@ -400,7 +400,7 @@ namespace ChineseChess
             };
             shuai1.InitChess();
             this.panel1.Controls.Add(shuai1);
-            shuai1.MouseClick += new MouseEventHandler(ju1_MouseClick);
+            shuai1.MouseClick += new MouseEventHandler(chess_MouseClick);
 
             // Red's five pieces of this kind sit on the even columns of row 3. Black's mirror them
             // on row 6.
@@ -417,7 +417,7 @@ namespace ChineseChess
 
                 bing1.InitChess();
                 this.panel1.Controls.Add(bing1);
-                bing1.MouseClick += new MouseEventHandler(ju1_MouseClick);
+                bing1.MouseClick += new MouseEventHandler(chess_MouseClick);
             }
             // Disabling the button keeps a second setup from adding a duplicate set of pieces and
             // handlers.
@@ -438,7 +438,7 @@ namespace ChineseChess
 
                 ju1.InitChess();
                 this.panel1.Controls.Add(ju1);
-                ju1.MouseClick += new MouseEventHandler(ju1_MouseClick);
+                ju1.MouseClick += new MouseEventHandler(chess_MouseClick);
 
             }
             //马 炮
@@ -454,7 +454,7 @@ namespace ChineseChess
 
                 ma1.InitChess();
                 this.panel1.Controls.Add(ma1);
-                ma1.MouseClick += new MouseEventHandler(ju1_MouseClick);
+                ma1.MouseClick += new MouseEventHandler(chess_MouseClick);
 
 
                 Pao pao1 = new Pao
@@ -468,7 +468,7 @@ namespace ChineseChess
 
                 pao1.InitChess();
                 this.panel1.Controls.Add(pao1);
-                pao1.MouseClick += new MouseEventHandler(ju1_MouseClick);
+                pao1.MouseClick += new MouseEventHandler(chess_MouseClick);
             }
 
             //象 仕
@@ -484,7 +484,7 @@ namespace ChineseChess
 
                 xiang1.InitChess();
                 this.panel1.Controls.Add(xiang1);
-                xiang1.MouseClick += new MouseEventHandler(ju1_MouseClick);
+                xiang1.MouseClick += new MouseEventHandler(chess_MouseClick);
             }
 
             for (int i = 3; i <= 6; i += 2)
@@ -500,7 +500,7 @@ namespace ChineseChess
 
                 shi1.InitChess();
                 this.panel1.Controls.Add(shi1);
-                shi1.MouseClick += new MouseEventHandler(ju1_MouseClick);
+                shi1.MouseClick += new MouseEventHandler(chess_MouseClick);
             }
 
             //帅
@@ -514,7 +514,7 @@ namespace ChineseChess
 
             shuai2.InitChess();
             this.panel1.Controls.Add(shuai2);
-            shuai2.MouseClick += new MouseEventHandler(ju1_MouseClick);
+            shuai2.MouseClick += new MouseEventHandler(chess_MouseClick);
 
             for (int i = 0; i <= 8; i += 2)
             {
@@ -529,12 +529,12 @@ namespace ChineseChess
 
                 bing1.InitChess();
                 this.panel1.Controls.Add(bing1);
-                bing1.MouseClick += new MouseEventHandler(ju1_MouseClick);
+                bing1.MouseClick += new MouseEventHandler(chess_MouseClick);
             }
 
         }
 
-        private void ju1_MouseClick(object sender, MouseEventArgs e)
+        private void chess_MouseClick(object sender, MouseEventArgs e)
         {
 
             // Selection starts only when nothing is selected and the clicked piece is not of side
