@@ -628,8 +628,7 @@ namespace ChineseChess
             // must stay parseable as a Double. Each tick adds 0.01, so 100 ticks show 1. This
             // counts ticks, not real time, and falls behind when ticks come slower than the 10 ms
             // interval.
-            Double T= Convert.ToDouble(label2.Text)+0.01;
-            label2.Text = T.ToString();
+            label2.Text = (Convert.ToDouble(label2.Text) + 0.01).ToString();
         }
 
         private void 退出ToolStripMenuItem_Click(object sender, EventArgs e)
@@ -644,8 +643,7 @@ namespace ChineseChess
         {
             // Same tick counting as timer1_Tick, but for label3. A value of 2.5 means 250 ticks of
             // the side whose clock is timer2.
-            Double T = Convert.ToDouble(label3.Text) + 0.01;
-            label3.Text = T.ToString();
+            label3.Text = (Convert.ToDouble(label3.Text) + 0.01).ToString();
         }
     }
 }
